@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+
+namespace Polenter.TwinFolders.Services
+{
+	public interface IAllRootFolderSetProvider
+	{
+		// Methods
+		IList<RootFolderSet> GetAllMirrors();
+	}
+}
