@@ -337,7 +337,8 @@ namespace Polenter.ListViewControllers
         protected void ClearList()
         {
             _listView.BeginUpdate();
-            _listView.Items.Clear();
+            if (!_listView.VirtualMode)
+                _listView.Items.Clear();
             _listView.EndUpdate();
 
             _listView.VirtualListSize = 0;

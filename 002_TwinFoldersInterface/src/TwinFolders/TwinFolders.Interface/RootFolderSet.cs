@@ -54,6 +54,8 @@ namespace Polenter.TwinFolders
 
 		public bool IsActive { get; set; }
 
+		public bool MoveInsteadOfCopy { get; set; }
+
 		public override string ToString()
 		{
 			return string.Format("Folder1: {0}; Folder2: {1}", Folder1, Folder2);

@@ -162,8 +162,8 @@ namespace Polenter.TwinFolders.Editing
         /// <param name="folderSet">Used for writing into form.</param>
         private void SetFolderSet(RootFolderSet folderSet)
         {
-            tbPathLeft.Text = folderSet.PathLeft;
-            tbPathRight.Text = folderSet.PathRight;
+            tbPathLeft.Text = folderSet.Folder1;
+            tbPathRight.Text = folderSet.Folder2;
             cbMove.Checked = folderSet.MoveInsteadOfCopy;
         }      
 
@@ -179,8 +179,8 @@ namespace Polenter.TwinFolders.Editing
         {
             RootFolderSet folderSetFromForm = new RootFolderSet();
 
-            folderSetFromForm.PathLeft = tbPathLeft.Text;
-            folderSetFromForm.PathRight = tbPathRight.Text;
+            folderSetFromForm.Folder1 = tbPathLeft.Text;
+            folderSetFromForm.Folder2 = tbPathRight.Text;
             folderSetFromForm.MoveInsteadOfCopy = cbMove.Checked;
 
             return folderSetFromForm;
@@ -260,7 +260,9 @@ namespace Polenter.TwinFolders.Editing
         private void onOkClick(object sender, System.EventArgs e)
         {
             this.DialogResult = DialogResult.OK;
-            this.Close();
+            // Mono asks onFormClosing already while DialogResult is set
+            if (this.DialogResult == DialogResult.OK)
+                this.Close();
         }
 
         private void onCancelClick(object sender, System.EventArgs e)

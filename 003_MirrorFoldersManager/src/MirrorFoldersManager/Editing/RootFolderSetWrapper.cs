@@ -1,0 +1,9 @@
+namespace Polenter.TwinFolders.Editing
+{
+    /// <summary>
+    /// Wraps a RootFolderSet.
+    /// </summary>
+    public class RootFolderSetWrapper
+    {
+    }
+}

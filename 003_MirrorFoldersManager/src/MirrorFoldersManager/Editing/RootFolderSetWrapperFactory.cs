@@ -1,0 +1,9 @@
+namespace Polenter.TwinFolders.Editing
+{
+    /// <summary>
+    /// Creates RootFolderSetWrappers.
+    /// </summary>
+    public class RootFolderSetWrapperFactory
+    {
+    }
+}
