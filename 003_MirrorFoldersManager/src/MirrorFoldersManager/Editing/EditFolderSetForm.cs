@@ -146,6 +146,8 @@ namespace Polenter.TwinFolders.Editing
         public EditFolderSetForm(EditingContainerForRootFolderSet folderSetWrapper)
         {
             InitializeComponent();
+            ConnectLinkLabel(linkLeft, tbPathLeft);
+            ConnectLinkLabel(linkRight, tbPathRight);
             
             this.folderSetWrapper = folderSetWrapper;
 
@@ -237,6 +239,7 @@ namespace Polenter.TwinFolders.Editing
 
         private static void ConnectLinkLabel(LinkLabel link, TextBox box)
         {
+            link.LinkClicked += (sender, e) => ProcessStarter.Start(box.Text);
         }
        
         private void onBrowseLeft(object sender, System.EventArgs e)

@@ -1,3 +1,5 @@
+using System.Diagnostics;
+
 namespace Polenter.TwinFolders.Tools
 {
     public static class ProcessStarter
@@ -6,12 +8,13 @@ namespace Polenter.TwinFolders.Tools
         /// <param name="arguments"> Arguments passed to the process. </param>
         public static void Start(string filename, string arguments) 
         {
-     
+            Process.Start(filename, arguments);
         }
 
         /// <param name="command"> The command to run. </param>
         public static void Start(string command) 
         {
+            Process.Start(command);
         }
     }
 }
