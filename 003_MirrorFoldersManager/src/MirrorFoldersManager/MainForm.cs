@@ -20,7 +20,6 @@ namespace Polenter.TwinFolders
         private Button buttonEdit;
         private Button buttonRemove;
         private readonly StaticListController<RootFolderSet> folderSetController;
-        private readonly RootFolderSetCollection folderSets;
         private readonly string folderSetsFilename;
 
         private void InitializeComponent()
@@ -101,7 +100,7 @@ namespace Polenter.TwinFolders
             // Load the folder sets
             folderSetsFilename = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData),
                 "MirrorFoldersManager", "RootFolderSets.bin");
-            folderSets = SerializationTools.Load<RootFolderSetCollection>(folderSetsFilename) ?? new RootFolderSetCollection();
+            RootFolderSetCollection folderSets = SerializationTools.Load<RootFolderSetCollection>(folderSetsFilename) ?? new RootFolderSetCollection();
 
             folderSetController = new StaticListController<RootFolderSet>(listFolderSets);
             folderSetController.Fill(folderSets);
@@ -131,7 +130,6 @@ namespace Polenter.TwinFolders
             RootFolderSet folderSet = new RootFolderSet();
             if (EditFolderSet(folderSet))
             {
-                folderSets.Add(folderSet);
                 folderSetController.AddItem(folderSet);
             }
         }
@@ -150,7 +148,6 @@ namespace Polenter.TwinFolders
             RootFolderSet folderSet = folderSetController.GetSelectedItem();
             if (folderSet != null)
             {
-                folderSets.Remove(folderSet);
                 folderSetController.RemoveItem(folderSet);
             }
         }
@@ -160,7 +157,7 @@ namespace Polenter.TwinFolders
         /// </summary>
         private void onFormClosed(object sender, FormClosedEventArgs e)
         {
-            SerializationTools.Save(folderSets, folderSetsFilename);
+            SerializationTools.Save(new RootFolderSetCollection(folderSetController.GetItems()), folderSetsFilename);
 
             Settings.Default.MainFormLocation = this.Location;
             Settings.Default.MainFormSize = this.Size;
