@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
+using System.Text;
 using Polenter.SoaTools;
 using Polenter.TwinFolders;
 using Xunit;
@@ -45,6 +47,11 @@ namespace Polenter.Tests
 
             AssertEqual(sets, SerializationTools.Load<RootFolderSetCollection>(filename));
             AssertEqual(sets, SerializationTools.Load<RootFolderSetCollection>(filename, typeof(RootFolderSet).Assembly.FullName));
+
+            // a file that holds other data is refused before its objects are made
+            SerializationTools.Save(new StringBuilder("other data"), filename);
+            Assert.Throws<SerializationException>(() => SerializationTools.Load<RootFolderSetCollection>(filename));
+            Assert.Throws<SerializationException>(() => SerializationTools.Load<RootFolderSetCollection>(filename, typeof(RootFolderSet).Assembly.FullName));
         }
 
         [Fact]

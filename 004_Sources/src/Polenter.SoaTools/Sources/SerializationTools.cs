@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters;
 using System.Runtime.Serialization.Formatters.Binary;
@@ -95,11 +96,8 @@ namespace Polenter.SoaTools
         {
             var bf = new BinaryFormatter();
 
-            // needs special binder?
-            if (!string.IsNullOrEmpty(assemblyFullName))
-            {
-                bf.Binder = new AllowCustomAssemblyDeserializationBinder(assemblyFullName);
-            }
+            // the binder lets only the types of T's data through, from a special assembly if one is given
+            bf.Binder = new AllowCustomAssemblyDeserializationBinder(assemblyFullName, typeof(T).Assembly);
             bf.AssemblyFormat = FormatterAssemblyStyle.Simple;
 
             return (T)bf.Deserialize(stream);
@@ -108,15 +106,45 @@ namespace Polenter.SoaTools
         private sealed class AllowCustomAssemblyDeserializationBinder : SerializationBinder
         {
             private readonly string _assemblyFullName;
+            private readonly Assembly _dataAssembly;
 
-            public AllowCustomAssemblyDeserializationBinder(string assemblyFullName)
+            public AllowCustomAssemblyDeserializationBinder(string assemblyFullName, Assembly dataAssembly)
             {
                 _assemblyFullName = assemblyFullName;
+                _dataAssembly = dataAssembly;
             }
             public override Type BindToType(string assemblyName, string typeName)
             {
-                var t = Type.GetType(String.Format("{0}, {1}", typeName, _assemblyFullName));
+                var t = string.IsNullOrEmpty(_assemblyFullName) ? null : Type.GetType(String.Format("{0}, {1}", typeName, _assemblyFullName));
+                if (t == null)
+                {
+                    t = Type.GetType(String.Format("{0}, {1}", typeName, assemblyName));
+                }
+                if (t == null || !isAllowed(t))
+                {
+                    throw new SerializationException(String.Format("Type {0}, {1} is not allowed to be deserialized", typeName, assemblyName));
+                }
                 return t;
+            }
+
+            /// <summary>
+            /// Types of the data's assembly and of the special one, plain values and the collections that hold them
+            /// </summary>
+            private bool isAllowed(Type type)
+            {
+                if (type.IsArray)
+                {
+                    return isAllowed(type.GetElementType());
+                }
+                if (type.IsGenericType && !Array.TrueForAll(type.GetGenericArguments(), isAllowed))
+                {
+                    return false;
+                }
+                if (type.Assembly == typeof(object).Assembly)
+                {
+                    return type.IsPrimitive || type == typeof(string) || type.FullName.StartsWith("System.Collections.");
+                }
+                return type.Assembly == _dataAssembly || (!string.IsNullOrEmpty(_assemblyFullName) && type.Assembly.GetName().Name == new AssemblyName(_assemblyFullName).Name);
             }
         }
         #endregion
