@@ -4,7 +4,6 @@ namespace Polenter.TwinFolders.Services
 {
 	public interface IAllRootFolderSetProvider
 	{
-		// Methods
 		IList<RootFolderSet> GetAllMirrors();
 	}
 }
