@@ -43,7 +43,7 @@ namespace Polenter.TwinFolders{
 		}
 
 		/// <summary>
-		/// Gets the directory of this assembly (TwinFolders.Library.dll)
+		/// Gets the directory of this assembly (MirrorFoldersManager.exe)
 		/// </summary>
 		/// <returns></returns>
 		private static string getDirectoryOfThisAssembly(){
