@@ -57,7 +57,7 @@ namespace Polenter.TwinFolders.Editing
             this.tbPathLeft.Location = new Point(100, 12);
             this.tbPathLeft.Name = "tbPathLeft";
             this.tbPathLeft.Size = new Size(300, 20);
-            this.tbPathLeft.TextChanged += new EventHandler(this.onChangeUnitLeft);
+            this.tbPathLeft.TextChanged += new EventHandler(this.onChangePathLeft);
             // 
             // buttonBrowseLeft
             // 
@@ -79,7 +79,7 @@ namespace Polenter.TwinFolders.Editing
             this.tbPathRight.Location = new Point(100, 41);
             this.tbPathRight.Name = "tbPathRight";
             this.tbPathRight.Size = new Size(300, 20);
-            this.tbPathRight.TextChanged += new EventHandler(this.onChangeUnitRight);
+            this.tbPathRight.TextChanged += new EventHandler(this.onChangePathRight);
             // 
             // buttonBrowseRight
             // 
@@ -273,11 +273,11 @@ namespace Polenter.TwinFolders.Editing
             this.Close();
         }
 
-        private void onChangeUnitLeft(object sender, System.EventArgs e)
+        private void onChangePathLeft(object sender, System.EventArgs e)
         {
         }
 
-        private void onChangeUnitRight(object sender, System.EventArgs e)
+        private void onChangePathRight(object sender, System.EventArgs e)
         {
         }
         
