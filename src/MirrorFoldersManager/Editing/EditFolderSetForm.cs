@@ -18,7 +18,7 @@ namespace Polenter.TwinFolders.Editing
         private Button buttonBrowseRight;
         private LinkLabel linkLeft;
         private LinkLabel linkRight;
-        private readonly EditingContainerForRootFolderSet folderSetWrapper;
+        private readonly EditingContainerForRootFolderSet editingContainer;
 
         protected override void Dispose(bool disposing)
         {
@@ -143,16 +143,16 @@ namespace Polenter.TwinFolders.Editing
         
         #region Initialization 
 
-        public EditFolderSetForm(EditingContainerForRootFolderSet folderSetWrapper)
+        public EditFolderSetForm(EditingContainerForRootFolderSet editingContainer)
         {
             InitializeComponent();
             ConnectLinkLabel(linkLeft, tbPathLeft);
             ConnectLinkLabel(linkRight, tbPathRight);
             
-            this.folderSetWrapper = folderSetWrapper;
+            this.editingContainer = editingContainer;
 
             // Wert auf Formular schreiben
-            this.SetFolderSet(folderSetWrapper.RootFolderSet);
+            this.SetFolderSet(editingContainer.RootFolderSet);
                         
 
             this.FormClosing += onFormClosing;
@@ -292,7 +292,7 @@ namespace Polenter.TwinFolders.Editing
             // the form data is ok.
             if (this.DialogResult == DialogResult.OK) 
             {
-                if (!folderSetWrapper.AllowExit(this.GetFormData()))
+                if (!editingContainer.AllowExit(this.GetFormData()))
                 {
                     eventArgs.Cancel = true;
                     this.DialogResult = DialogResult.None;
