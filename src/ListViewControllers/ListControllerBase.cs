@@ -110,9 +110,9 @@ namespace Polenter.ListViewControllers
             for (int i = 0; i < ListView.Items.Count; i++)
             {
                 ListViewItem lvi = ListView.Items[i];
-                T wrapperTag = (T)lvi.Tag;
+                T data = (T)lvi.Tag;
 
-                if (wrapperTag.Equals(item))
+                if (data.Equals(item))
                     return i;
             }
             return -1;
