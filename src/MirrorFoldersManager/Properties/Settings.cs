@@ -24,10 +24,10 @@ namespace Polenter.TwinFolders.Properties {
         [global::System.Configuration.DefaultSettingValueAttribute("")]
         public string Version {
             get {
-                return ((string)(this[nameof(Version)]));
+                return ((string)(this["Version"]));
             }
             set {
-                this[nameof(Version)] = value;
+                this["Version"] = value;
             }
         }
         
@@ -37,17 +37,17 @@ namespace Polenter.TwinFolders.Properties {
         [global::System.Configuration.DefaultSettingValueAttribute("100, 100")]
         public global::System.Drawing.Point MainFormLocation {
             get {
-                return ((global::System.Drawing.Point)(this[nameof(MainFormLocation)]));
+                return ((global::System.Drawing.Point)(this["MainFormLocation"]));
             }
             set {
-                this[nameof(MainFormLocation)] = value;
+                this["MainFormLocation"] = value;
             }
         }
         
-        [global::System.Runtime.CompilerServices.CompilerGenerated]
-        [global::System.Configuration.UserScopedSetting()]
-        [global::System.Diagnostics.DebuggerNonUserCode()]
-        [global::System.Configuration.DefaultSettingValue("621, 344")]
+        [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("621, 344")]
         public global::System.Drawing.Size MainFormSize {
             get {
                 return ((global::System.Drawing.Size)(this["MainFormSize"]));
