@@ -31,8 +31,8 @@ namespace Polenter.TwinFolders.Properties {
             }
         }
         
-        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("100, 100")]
         public global::System.Drawing.Point MainFormLocation {
@@ -45,8 +45,8 @@ namespace Polenter.TwinFolders.Properties {
         }
         
         [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-        [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("621, 344")]
         public global::System.Drawing.Size MainFormSize {
             get {
